@@ -98,7 +98,7 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
             }
 
         // special case, found a blank colour in our array of colours at white band.  Try again?
-            if (colorRank == WHITE_BAND_TOP && color.CompareTo(R3COLOR[WHITE_BAND_TOP]) != 0) {
+            if (colorRank == WHITE_BAND_TOP && color.CompareTo(R3COLOR[WHITE_BAND_TOP]) != 0 && color.CompareTo(R3COLOR[WHITE_BAND_TOP].Substring(1)) != 0) {
             colorRank = -1;
             }
 

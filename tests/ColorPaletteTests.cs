@@ -12,6 +12,8 @@ namespace BrushExtension.Tests
         [InlineData("#7F7F7F", "#A5A5A5", "#999999")]
         // a colour given without '#' has the same rank
         [InlineData("FFDAB5", "#FFAA55", "#FFCA95")]
+        // the last grey without '#' is found too, not taken for a colour past the end of the table
+        [InlineData("F2F2F2", "#F2F2F2", "#F2F2F2")]
         // a colour that is not in the table gives no middle colour
         [InlineData("#123456", "#FF5555", "")]
         public void DetermineCentralColor_PicksTheTableColourBetweenTheRanks(string color1, string color2, string expected)
