@@ -117,8 +117,6 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
 
         private void CheckParameters()
         {
-            string info = String.Empty;
-
             // Check if the style is specified
             if (String.IsNullOrEmpty(style))
             {
@@ -149,7 +147,6 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
         private Brush CreateGradientBrush()
         {
             Brush brushGradientReturn = null;
-            string info = String.Empty;
 
             // Try to load the FillStyle, and exit if the brush style was not found
             if (defaultPatterns.Contains(style))
@@ -252,8 +249,6 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
         private DrawingBrush CreatePatternBrush()
         {
             DrawingBrush brushPatternReturn = null;
-
-            string info = String.Empty;
 
             // Try to load the FillStyle
             if (defaultPatterns.Contains(style))
