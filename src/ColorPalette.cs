@@ -56,7 +56,7 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
                  // on how close the rank is to the upper or base edge of the white band, then rounding up or down, respectively.
 
                  // first, just use the average of the two ranks.
-                 double ranksAvg = ((double) color1Rank + (double) color2Rank) / 2.0;
+                 double ranksAvg = (color1Rank + color2Rank) / 2.0;
 
                  ushort rank = 0;    // nothing
 

@@ -152,7 +152,7 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
             if (defaultPatterns.Contains(style))
             {
                 // The resource is cloned so that recolouring never alters the shared default.
-                brushGradientReturn = ((Brush)defaultPatterns.FindResource(style)).Clone();
+                brushGradientReturn = defaultPatterns.FindResource(style).Clone();
             }
             else
             {
@@ -215,7 +215,7 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
 
                 System.Windows.Media.DrawingBrush drawingBrush = brushGradientReturn as System.Windows.Media.DrawingBrush;
                 // The underlying DrawingGroup object is the root of the drawing, containing the children of type GeometryDrawing, which specify some geometry and the fill, etc.
-                System.Windows.Media.DrawingGroup drawingGroup = (brushGradientReturn as System.Windows.Media.DrawingBrush).Drawing as System.Windows.Media.DrawingGroup;
+                System.Windows.Media.DrawingGroup drawingGroup = drawingBrush.Drawing as System.Windows.Media.DrawingGroup;
 
                 // Gradient_0015 swaps the colours before both the stops and the middle tone are
                 // set.
