@@ -423,12 +423,8 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
 
         private string ConvertColorToRGB(System.Windows.Media.Color color)
         {
-            string strReturn = string.Empty;
-
             // Alpha is dropped, giving the "#RRGGBB" form that the palette table uses.
-            strReturn = string.Format(@"#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
-
-            return strReturn;
+            return string.Format(@"#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
         }
 
         /// <summary>
