@@ -39,7 +39,7 @@ namespace Welbetor.IA.iPCS.Platform.View.Graphic.Common.BrushExtension
         private const string ContentProperty = "Content";
 
         private const string SearchLinearGradient = "LinearGradientBrush";
-        private const string SearchGradialGradient = "RadialGradientBrush";
+        private const string SearchRadialGradient = "RadialGradientBrush";
         private const string SearchDrawingBrush = "DrawingBrush";
         private const int FIRST_CHILD = 0;
         private const int SECOND_CHILD = 1;
